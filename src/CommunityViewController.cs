@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CommunityViewController : MonoBehaviour
+{
+	public SpriteText communityLabel;
+	
+	public void Start()
+	{
+		communityLabel.Text = "community";
+	}
+
+}
