@@ -14,6 +14,10 @@ public class SessionsViewController : MonoBehaviour {
 	public void Start() {
 		this.workoutIdx_ = 0;
 		this.workouts_ = new List<Workout>();
+		List<WorkoutSession> sessions = WorkoutSessionLibrary.sharedManager.customSessions();
+		for(int i = 0; i < sessions.Count; ++i) {
+			this.workouts_.Add(new Workout(sessions[i]));
+		}
 		this.workoutLabel.Text = "My Daily Workout";
 	}
 	

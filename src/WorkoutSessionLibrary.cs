@@ -94,17 +94,21 @@ public class WorkoutSessionLibrary
 	
 	public void updateDifficultyForYogaSession(WorkoutSession session, int difficulty)
 	{
+		WorkoutSession yogaSession = sessionWithDifficultyAndExerciseMode(difficulty, UserOptionsManager.sharedManager.exerciseModes);
+		session.name = yogaSession.name;
+		session.scratchName = yogaSession.scratchName;
+		session.exercises = yogaSession.exercises;
 	}
 	
 	public WorkoutSession stockYogaSession()
 	{
 		if(!initialized_)
 		{
-			stockYogaEasySession_ = new WorkoutSession();
-			
-			
-			
 			init();
+		}
+		if(stockYogaEasySession_ == null)
+		{
+			stockYogaEasySession_ = createStockYogaEasySession();
 		}
 		return stockYogaEasySession_;
 	}
@@ -125,20 +129,20 @@ public class WorkoutSessionLibrary
 			{
 				if(session.exercises[i].steps[j] is InhaleActivity)
 				{
-					eAct.Add("inhale", session.exercises[i].steps[j].ratio);
+					eAct["inhale"] = session.exercises[i].steps[j].ratio;
 				}
 				if(session.exercises[i].steps[j] is InhaleRetainActivity)
 				{
-					eAct.Add("inhaleretain", session.exercises[i].steps[j].ratio);
+					eAct["inhaleretain"] = session.exercises[i].steps[j].ratio;
 				}
 				
 				if(session.exercises[i].steps[j] is ExhaleActivity)
 				{
-					eAct.Add("exhale", session.exercises[i].steps[j].ratio);
+					eAct["exhale"] = session.exercises[i].steps[j].ratio;
 				}
 				if(session.exercises[i].steps[j] is ExhaleRetainActivity)
 				{
-					eAct.Add("exhaleretain", session.exercises[i].steps[j].ratio);
+					eAct["exhaleretain"] = session.exercises[i].steps[j].ratio;
 				}
 			}
 			arr.Add(eAct);
@@ -198,6 +202,7 @@ public class WorkoutSessionLibrary
 	
 	private void init()
 	{
+		initStockSessions();
 		initCustomSessions();
 		initialized_ = true;
 	}
@@ -221,20 +226,20 @@ public class WorkoutSessionLibrary
 				{
 					if(customSessions_[i].exercises[j].steps[k] is InhaleActivity)
 					{
-						eAct.Add("inhale", customSessions_[i].exercises[j].steps[k].ratio);
+						eAct["inhale"] = customSessions_[i].exercises[j].steps[k].ratio;
 					}
 					if(customSessions_[i].exercises[j].steps[k] is InhaleRetainActivity)
 					{
-						eAct.Add("inhaleretain", customSessions_[i].exercises[j].steps[k].ratio);
+						eAct["inhaleretain"] = customSessions_[i].exercises[j].steps[k].ratio;
 					}
 					
 					if(customSessions_[i].exercises[j].steps[k] is ExhaleActivity)
 					{
-						eAct.Add("exhale", customSessions_[i].exercises[j].steps[k].ratio);
+						eAct["exhale"] = customSessions_[i].exercises[j].steps[k].ratio;
 					}
 					if(customSessions_[i].exercises[j].steps[k] is ExhaleRetainActivity)
 					{
-						eAct.Add("exhaleretain", customSessions_[i].exercises[j].steps[k].ratio);
+						eAct["exhaleretain"] = customSessions_[i].exercises[j].steps[k].ratio;
 					}
 				}
 				sesArr.Add(eAct);
@@ -605,7 +610,11 @@ public class WorkoutSessionLibrary
 	
 	public WorkoutSession stockSessionByName(string name)
 	{
-		return null;
+		if(!initialized_)
+		{
+			init();
+		}
+		return stockBeginnerSessions_.Concat(stockIntermediateSessions_).Concat(stockAdvancedSessions_).FirstOrDefault(s => s.name == name);
 	}
 	
 	public void clearForLogout()
