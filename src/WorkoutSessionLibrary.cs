@@ -129,20 +129,20 @@ public class WorkoutSessionLibrary
 			{
 				if(session.exercises[i].steps[j] is InhaleActivity)
 				{
-					eAct["inhale"] = session.exercises[i].steps[j].ratio;
+					eAct.Add("inhale", session.exercises[i].steps[j].ratio);
 				}
 				if(session.exercises[i].steps[j] is InhaleRetainActivity)
 				{
-					eAct["inhaleretain"] = session.exercises[i].steps[j].ratio;
+					eAct.Add("inhaleretain", session.exercises[i].steps[j].ratio);
 				}
 				
 				if(session.exercises[i].steps[j] is ExhaleActivity)
 				{
-					eAct["exhale"] = session.exercises[i].steps[j].ratio;
+					eAct.Add("exhale", session.exercises[i].steps[j].ratio);
 				}
 				if(session.exercises[i].steps[j] is ExhaleRetainActivity)
 				{
-					eAct["exhaleretain"] = session.exercises[i].steps[j].ratio;
+					eAct.Add("exhaleretain", session.exercises[i].steps[j].ratio);
 				}
 			}
 			arr.Add(eAct);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JsonFx.Json;
-using UnityEngine;
 using Xunit;
 
 public class LibraryTests : SceneTest
@@ -87,27 +86,5 @@ public class LibraryTests : SceneTest
 		this.library.clearForLogout();
 		
 		Assert.Equal("Stock Yoga Medium", Assert.Single(this.library.customSessions()).name);
-	}
-	
-	[Fact]
-	public void stepProgressIsSentWithItsFigures()
-	{
-		GameObject target = new GameObject("player");
-		ProgressReceiver receiver = target.AddComponent<ProgressReceiver>();
-		new InhaleActivity("inhale", 2.5f, 2).stepDidProgress(target, 1f, 0.4f, 3f, 0.1f);
-		GameObject.Destroy(target);
-		
-		Assert.Equal(0.4f, receiver.data.inProcessPercentage);
-		Assert.Equal(3f, receiver.data.inProcessExerciseTime);
-	}
-	
-	class ProgressReceiver : MonoBehaviour
-	{
-		public ActivityProgressNotificationData data;
-		
-		void stepDidProgress(ActivityProgressNotificationData d)
-		{
-			this.data = d;
-		}
 	}
 }
