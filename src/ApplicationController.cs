@@ -57,11 +57,11 @@ public class ApplicationController : MonoBehaviour
 		UserOptionsManager.sharedManager.exerciseModes = modes;
 	}
 	
-	// The pose pop-up's easy (pose index plus 7) or normal (pose index).
+	// The pose pop-up's easy (pose index plus 8, one per pose mode) or normal (pose index).
 	public void detailDifficultyWasChange(int value)
 	{
-		int index = value >= 7 ? value - 7 : value;
-		this.poseModeDidChangeForExerciseAtIndex(this.activeWorkout_.session.exercises[index], index, value >= 7 ? 0 : 1);
+		int index = value >= 8 ? value - 8 : value;
+		this.poseModeDidChangeForExerciseAtIndex(this.activeWorkout_.session.exercises[index], index, value >= 8 ? 0 : 1);
 	}
 	
 	public void poseInfoWillAppear()

@@ -34,7 +34,7 @@ public class SetupViewController : MonoBehaviour {
 			easySpriteTextDetail.renderer.material.color = new Color(easySpriteTextDetail.renderer.material.color.r,easySpriteTextDetail.renderer.material.color.g,easySpriteTextDetail.renderer.material.color.b, 1.0f);
 			normalSpriteTextDetail.renderer.material.color = new Color(normalSpriteTextDetail.renderer.material.color.r,normalSpriteTextDetail.renderer.material.color.g,normalSpriteTextDetail.renderer.material.color.b, 0.3f);
 			isEasy = true;
-			(GameObject.Find("Application").GetComponent("ApplicationController") as ApplicationController).detailDifficultyWasChange(currentPoseIndex_ + 7);
+			(GameObject.Find("Application").GetComponent("ApplicationController") as ApplicationController).detailDifficultyWasChange(currentPoseIndex_ + 8);
 		}
 	}
 	

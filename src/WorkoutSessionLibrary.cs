@@ -129,20 +129,20 @@ public class WorkoutSessionLibrary
 			{
 				if(session.exercises[i].steps[j] is InhaleActivity)
 				{
-					eAct.Add("inhale", session.exercises[i].steps[j].ratio);
+					eAct["inhale"] = session.exercises[i].steps[j].ratio;
 				}
 				if(session.exercises[i].steps[j] is InhaleRetainActivity)
 				{
-					eAct.Add("inhaleretain", session.exercises[i].steps[j].ratio);
+					eAct["inhaleretain"] = session.exercises[i].steps[j].ratio;
 				}
 				
 				if(session.exercises[i].steps[j] is ExhaleActivity)
 				{
-					eAct.Add("exhale", session.exercises[i].steps[j].ratio);
+					eAct["exhale"] = session.exercises[i].steps[j].ratio;
 				}
 				if(session.exercises[i].steps[j] is ExhaleRetainActivity)
 				{
-					eAct.Add("exhaleretain", session.exercises[i].steps[j].ratio);
+					eAct["exhaleretain"] = session.exercises[i].steps[j].ratio;
 				}
 			}
 			arr.Add(eAct);

@@ -17,6 +17,10 @@ public class LibraryTests : SceneTest
 		Assert.Equal("Evening", json["name"]);
 		Assert.Equal(2, (int)exercise["inhale"]);
 		Assert.Equal(3, (int)exercise["exhale"]);
+		
+		// The default custom session's yoga exercise has an inhale step per breath.
+		json = new JsonReader(this.library.turnSessionIntoJson(this.library.customSessions()[0])).Deserialize<Dictionary<string, object>>();
+		Assert.Equal(2, (int)((Dictionary<string, object>)((object[])json["exercises"])[0])["inhale"]);
 	}
 	
 	[Fact]

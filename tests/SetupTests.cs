@@ -81,9 +81,16 @@ public class SetupTests : SceneTest
 		Assert.Equal(1f, GameObject.Find("beginnerPoseMode").renderer.material.color.a);
 		Assert.Equal(0.3f, GameObject.Find("normalPoseMode").renderer.material.color.a);
 		
-		// The pop-up's easy is sent as the pose index plus 7.
+		// The pop-up's easy is sent as the pose index plus 8.
 		this.scene.send("Setup", "didSelectPoseRight", null);
 		this.scene.send("Setup", "easyWasHitDetail", null);
+		Assert.Equal(new[] { 0, 0, 1, 1, 1, 1, 1, 1 }, UserOptionsManager.sharedManager.exerciseModes);
+		
+		// The pop-up's normal for the hard session's eighth pose is its own.
+		this.scene.send("Setup", "didSelectHardMode", null);
+		this.scene.send("Setup", "didSelectPoseLeft", null);
+		this.scene.send("Setup", "didSelectBeginnerPoseMode", null);
+		this.scene.send("Setup", "normalWasHitDetail", null);
 		Assert.Equal(new[] { 0, 0, 1, 1, 1, 1, 1, 1 }, UserOptionsManager.sharedManager.exerciseModes);
 	}
 	
