@@ -75,7 +75,7 @@ public class SetupViewController : MonoBehaviour {
 		
 		List<WorkoutExercise> exercises = GameObject.Find("Application").GetComponent<ApplicationController>().activeWorkout.session.exercises;
 		currentPoseIndex_ = 0;
-		exerciseName.Text = ((currentPoseIndex_ + 1)).ToString() + ". " + exerciseIdToString(exercises[currentPoseIndex_].name);
+		exerciseName.Text = (currentPoseIndex_ + 1).ToString() + ". " + exerciseIdToString(exercises[currentPoseIndex_].name);
 		
 		// Update the pose image.
 		this.poseView.PlayAnim(0, currentSpriteFrames[currentPoseIndex_]);
@@ -161,7 +161,7 @@ public class SetupViewController : MonoBehaviour {
 		this.poseView.PauseAnim();
 		
 		List<WorkoutExercise> exercises = GameObject.Find("Application").GetComponent<ApplicationController>().activeWorkout.session.exercises;
-		this.exerciseName.Text = ((this.currentPoseIndex_ + 1)).ToString() + ". " + exerciseIdToString(exercises[this.currentPoseIndex_].name);
+		this.exerciseName.Text = (this.currentPoseIndex_ + 1).ToString() + ". " + exerciseIdToString(exercises[this.currentPoseIndex_].name);
 	}
 	
 	private string exerciseIdToString(string exId) {
@@ -267,8 +267,7 @@ public class SetupViewController : MonoBehaviour {
 		
 		actualList.ClearList(true);
 
-		string me = this.detailIdToString(exercises[currentPoseIndex_].name);
-		this.populateScrollListWithString(actualList, me, 24);
+		this.populateScrollListWithString(actualList, this.detailIdToString(exercises[currentPoseIndex_].name), 24);
 
 		GameObject label = this.gameObject.transform.FindChild("ExerciseDetail").FindChild("titleLabel").gameObject;
 		SpriteText actualLabel = label.GetComponent<SpriteText>();
@@ -314,7 +313,7 @@ public class SetupViewController : MonoBehaviour {
 		
 		
 		this.currentPoseIndex_ = (this.currentPoseIndex_ - 1 < 0) ? exercises.Count - 1:this.currentPoseIndex_ - 1;
-		this.exerciseName.Text = ((this.currentPoseIndex_ + 1)).ToString() + ". " + exerciseIdToString(exercises[this.currentPoseIndex_].name);
+		this.exerciseName.Text = (this.currentPoseIndex_ + 1).ToString() + ". " + exerciseIdToString(exercises[this.currentPoseIndex_].name);
 		this.poseView.PlayAnim(0, this.currentSpriteFrames[this.currentPoseIndex_]);
 		this.poseView.PauseAnim();
 	}
@@ -324,7 +323,7 @@ public class SetupViewController : MonoBehaviour {
 		List<WorkoutExercise> exercises = GameObject.Find("Application").GetComponent<ApplicationController>().activeWorkout.session.exercises;
 		
 		this.currentPoseIndex_ = (this.currentPoseIndex_ + 1 > exercises.Count - 1) ? 0:this.currentPoseIndex_ + 1;
-		this.exerciseName.Text = ((this.currentPoseIndex_ + 1)).ToString() + ". " + exerciseIdToString(exercises[this.currentPoseIndex_].name);
+		this.exerciseName.Text = (this.currentPoseIndex_ + 1).ToString() + ". " + exerciseIdToString(exercises[this.currentPoseIndex_].name);
 
 		this.poseView.PlayAnim(0, this.currentSpriteFrames[this.currentPoseIndex_]);
 		this.poseView.PauseAnim();
@@ -367,7 +366,7 @@ public class SetupViewController : MonoBehaviour {
 		for(int i = 0; i < words.Length; ++i) {
 			if (words[i] == "<br>" || (constructed + " " + words[i]).Length > charsPerLine) {
 				constructed = constructed.Trim();
-				UIListItem item = (UIListItem)list.CreateItem(this.stringItemPrefab,constructed);
+				list.CreateItem(this.stringItemPrefab,constructed);
 				if (words[i] != "<br>") {
 					constructed = words[i];
 				} else {
@@ -381,7 +380,7 @@ public class SetupViewController : MonoBehaviour {
 		// Finish off the end.
 		if (constructed.Length > 0) {
 			constructed = constructed.Trim();
-			UIListItem item = (UIListItem) list.CreateItem(this.stringItemPrefab,constructed);
+			list.CreateItem(this.stringItemPrefab,constructed);
 		}
 	}
 
