@@ -164,7 +164,7 @@ public class SessionEditViewController : MonoBehaviour {
 				this.exhaleRetainIdx_ = this.indexForStringInList(ex.steps[i].ratio.ToString(), this.exhaleRetainCounts_);
 			}
 			
-			ex.steps[i].duration = (float)ex.steps[i].ratio * 1.25f;
+			ex.steps[i].duration = ex.steps[i].ratio * 1.25f;
 		}
 		
 		this.updateUI();
@@ -207,7 +207,7 @@ public class SessionEditViewController : MonoBehaviour {
 			}
 			
 			if (foundRatio != -1) {
-				this.activeExercise_.steps[i].duration = (float)this.activeExercise_.steps[i].ratio * 1.25f;
+				this.activeExercise_.steps[i].duration = this.activeExercise_.steps[i].ratio * 1.25f;
 			}
 		}
 		
@@ -280,8 +280,8 @@ public class SessionEditViewController : MonoBehaviour {
 	private void updateUI() {
 		this.sessionLabel.Text = this.sessionName_ + " - Exercise " + this.exerciseNum_;
 		
-		this.durationLabel.Text = this.durations_[this.durationIdx_].ToString() + " minutes";
-		this.pauseDurationLabel.Text = this.pauseDurations_[this.pauseIdx_].ToString() + " seconds";
+		this.durationLabel.Text = this.durations_[this.durationIdx_] + " minutes";
+		this.pauseDurationLabel.Text = this.pauseDurations_[this.pauseIdx_] + " seconds";
 	
 		this.inhaleCountLabel.Text = this.inhaleCounts_[this.inhaleIdx_];
 		this.inhaleRetainCountLabel.Text = this.inhaleRetainCounts_[this.inhaleRetainIdx_];
