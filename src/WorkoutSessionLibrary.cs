@@ -49,8 +49,7 @@ public class WorkoutSessionLibrary
 		{
 			init();
 		}
-		WorkoutSession session = sessionWithDifficultyAndExerciseMode(UserOptionsManager.sharedManager.breathingDifficulty, UserOptionsManager.sharedManager.exerciseModes);
-		return session;
+		return sessionWithDifficultyAndExerciseMode(UserOptionsManager.sharedManager.breathingDifficulty, UserOptionsManager.sharedManager.exerciseModes);
 	}
 	
 	public WorkoutSession createNewSession(string name)
@@ -247,11 +246,10 @@ public class WorkoutSessionLibrary
 			customSession.Add("exercises", sesArr);
 			customSessionArray.Add(customSession);
 		}
-		string serManual = JsonWriter.Serialize(customSessionArray);
-		UserOptionsManager.sharedManager.customSessions = serManual;
+		UserOptionsManager.sharedManager.customSessions = JsonWriter.Serialize(customSessionArray);
 	}
 	
-	private bool helper_getAttribute(JsonReader inp, string key)
+	private bool hasAttribute(JsonReader inp, string key)
 	{
 		Dictionary<string, object> hashResult = inp.Deserialize<Dictionary<string, object>>();
 		return hashResult.ContainsKey(key);
